@@ -104,9 +104,9 @@ public class LevelMenu : MonoBehaviour
         // reads every frame from Update.
         InitUI();
         // The bars start from the stored upgrade count plus one, so level 0 already shows one
-        // step. Speed uses 0.1557 while HandleUI targets 0.1667, so the speed bar starts short and
-        // grows in. For example, upgrade 2 starts at 0.467 and targets 0.500.
-        speedScale = (Scores.Instance.settings.speedUpgrade + 1) * (0.1557f);
+        // step. Speed uses HandleUI's 0.1667 like the others; with 0.1557 its bar opened short and
+        // grew in.
+        speedScale = (Scores.Instance.settings.speedUpgrade + 1) * (0.1667f);
         healthScale = (Scores.Instance.settings.healthUpgrade + 1) * (0.1667f);
         shootRangeScale = (Scores.Instance.settings.shootrangeUpgrade + 1) * (0.1667f);
         attackScale = (Scores.Instance.settings.attackUpgrade + 1) * (0.1667f);

@@ -576,8 +576,9 @@ public class TutorialScript : MonoBehaviour
             // completion.
             if(currentStar > Scores.Instance.settings.Stars[playerInfo.currentLevel])
             {
+                // Adds the improvement, as GameManager does; adding the whole new rating opened levels early.
+                Scores.Instance.settings.totalStars = Scores.Instance.settings.totalStars + currentStar - Scores.Instance.settings.Stars[playerInfo.currentLevel];
                 Scores.Instance.settings.Stars[playerInfo.currentLevel] = currentStar;
-                Scores.Instance.settings.totalStars = Scores.Instance.settings.totalStars + currentStar;
             }
             Scores.Instance.settings.money = Scores.Instance.settings.money + currentMoney;
             Scores.Instance.Save();
@@ -640,23 +641,4 @@ public class TutorialScript : MonoBehaviour
             }
         }
     }
-}
-/// <summary>
-/// One tutorial step: its dialog text and the object it highlights.
-/// </summary>
-[System.Serializable] public class Objectives
-{
-    [TextArea] public string objectiveText;
-    #region Differnet Objectives
-    [Header ("Highlight object pass if it's dead")] 
-    public GameObject HighlightedObject;
-    [Header ("Pass if player dies when passing script checkpoint")] 
-    public bool passIfDies;
-    #endregion
-    /// <summary>
-    /// Set at runtime only: by Tutorial itself for death and crouch steps, otherwise by other
-    /// scripts.
-    /// </summary>
-    [HideInInspector]
-    public bool objectivePassed;
 }

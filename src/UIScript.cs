@@ -91,6 +91,9 @@ public class UIScript : MonoBehaviour
         // Sized to three because the star loops and Start fill indices 0 to 2, and ShowStar maps
         // star counts 1 to 3 onto them.
         Stars = new GameObject[3];
+        // Filled from StarHolder as Start does; left empty, InitializePanels threw and Reset stopped.
+        for (int i = 0; i < 3; i++)
+            Stars[i] = GameObject.Find("StarHolder").transform.GetChild(i).gameObject;
         // FindPanels must run before InitializePanels, which switches on the references it fills.
         FindPanels();
         InitializePanels();
@@ -489,7 +492,8 @@ public class UIScript : MonoBehaviour
         buySpecialPanel.SetActive(true);
         // With at least one gem the Yes button is enabled at full alpha and the choice is
         // remembered. Otherwise it is disabled and dimmed to half alpha.
-        if (GameManager.Instance.GetGem() > 0)
+        // Reads the saved gem count, as SniperOn does: GetGem, cached at start, let a gem be spent twice.
+        if (Scores.Instance.settings.gem > 0)
         {
             buySpecialPanel.transform.GetChild(0).GetComponent<Text>().text = "Do you want to be invisible for twenty seconds for one gem";
             buySpecialPanel.transform.GetChild(1).gameObject.GetComponent<Button>().interactable = true;
@@ -511,8 +515,7 @@ public class UIScript : MonoBehaviour
     public void SniperOn()
     {
         buySpecialPanel.SetActive(true);
-        // The gem count here is read from Scores settings, while Invisible reads
-        // GameManager.GetGem.
+        // The gem count here is read from Scores settings, as Invisible now does too.
         if (Scores.Instance.settings.gem > 0)
         {
             buySpecialPanel.transform.GetChild(0).GetComponent<Text>().text = "Do you want to activate sniper for one gem";
@@ -595,7 +598,7 @@ public class UIScript : MonoBehaviour
 
     public void DeactivateDoubleCoinButton()
     {
-        gameOverPanel.transform.GetChild(0).GetChild(3).gameObject.SetActive(false);
+        gameCompletePanel.transform.GetChild(0).GetChild(3).gameObject.SetActive(false);
     }
 
 

@@ -501,6 +501,7 @@ public class TutorialScript : MonoBehaviour
         ShowFieldOfView = true;
         // Field of view shows for 10 s.
         Invoke("DisableFieldofView", 10);
+        StartCoroutine(WaitForNextInput());
     }
 
     void DisableFieldofView()

@@ -598,6 +598,7 @@ namespace AI
                 canMove = false;
                 ShowFieldOfView = true;
                 Invoke("DisableFieldofView", 12);
+                StartCoroutine(WaitForNextInput());
             }
         }
 

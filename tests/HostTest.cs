@@ -41,11 +41,16 @@ public abstract class HostTest : IDisposable
         return Saved;
     }
 
-    /// <summary>From the menu into level n, unlocked, briefing skipped.</summary>
+    /// <summary>From the menu into level n, unlocked, on its page of six, briefing skipped.</summary>
     protected static void PlayLevel(int n)
     {
         Saved.IsLevelUnlocked[n] = true;
-        Run("click PlayButton", "click LevelButton" + n, "click StartButton", "wait 1", "click SkipButton");
+        Run("click PlayButton");
+        for (int page = 0; page < n / 6; page++)
+        {
+            Run("click LevelNextButton");
+        }
+        Run("click LevelButton" + n, "click StartButton", "wait 1", "click SkipButton");
     }
 
     protected static CharacterStates Unit(string name) { return GameObject.Find(name).GetComponent<CharacterStates>(); }

@@ -89,6 +89,7 @@ public class LevelMenuTests : HostTest
     {
         Saved.money = 1500;
         Run("click PlayButton", "click LevelButton0");
+        Assert.Equal(GameObject.Find("HealthBar").transform.localScale.x, GameObject.Find("SpeedBar").transform.localScale.x);
         Assert.Equal("1500 / 1000", TextOf("SpeedPriceText"));
         Assert.Equal(Color.green, GameObject.Find("SpeedPriceText").GetComponent<Text>().color);
         Assert.True(GameObject.Find("SpeedUpgradeButton").GetComponent<Animator>().GetBool("ready"));

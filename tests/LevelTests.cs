@@ -265,10 +265,10 @@ public class LevelTests : HostTest
     [Fact]
     public void G9_InvisibleForAGem()
     {
-        Saved.gem = 2;
+        Saved.gem = 1;
         PlayLevel(1);
         Run("click PauseButton", "click InvisibleButton", "click YesButton", "wait 0.5");
-        Assert.Equal(1, Saved.gem);
+        Assert.Equal(0, Saved.gem);
         Assert.False(Shown("PausePanel"));
         Assert.Equal(1, Time.timeScale);
         Assert.True(Game.invisible);
@@ -280,6 +280,9 @@ public class LevelTests : HostTest
         Run("wait 10");
         Assert.False(Game.invisible);
         Assert.False(Shown("InvisibleEffect"));
+        // The gem was spent: the offer is not made again.
+        Run("click PauseButton", "click InvisibleButton");
+        Assert.Equal("Not enough gem to be invisible", TextOf("BuySpecialText"));
     }
 
     [Theory]
@@ -330,8 +333,9 @@ public class LevelTests : HostTest
     public void G11_EyeShowsFieldsOfViewFor12Seconds()
     {
         PlayLevel(1);
-        Run("click EyeButton", "wait 11.8");
+        Run("click EyeButton", "wait 11.8", "tap 0 12");
         Assert.True(Game.ShowFieldOfView);
+        Assert.True(Unit("Enemy1").thisEnemySelected);
         Run("wait 0.3");
         Assert.False(Game.ShowFieldOfView);
     }

@@ -6,7 +6,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        public readonly List<string> triggers = new List<string>();
+        readonly HashSet<string> triggers = new HashSet<string>();
 
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
@@ -40,7 +40,6 @@ namespace UnityEngine
 
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
-        public float volume { get; set; } = 1f;
 
         /// <summary>Until paused or stopped, or until the clip has played through when not looping.</summary>
         public bool isPlaying { get { return playing && (loop || clip == null || Time.unscaledTime - startedAt < clip.length); } }
@@ -52,7 +51,6 @@ namespace UnityEngine
         }
 
         public void Pause() { playing = false; }
-        public void Stop() { playing = false; }
     }
 }
 
@@ -64,7 +62,6 @@ namespace UnityEngine.AI
         public float speed { get; set; } = 3.5f;
         public Vector3 destination { get; private set; }
         public bool hasPath { get; private set; }
-        public bool isStopped { get; set; }
 
         public float remainingDistance
         {
@@ -88,7 +85,7 @@ namespace UnityEngine.AI
 
         internal void Move()
         {
-            if (!hasPath || isStopped) return;
+            if (!hasPath) return;
             Vector3 pos = transform.position;
             Vector3 target = new Vector3(destination.x, pos.y, destination.z);
             if (target == pos) return;
@@ -100,11 +97,6 @@ namespace UnityEngine.AI
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     public static class SceneManager
     {
         /// <summary>Loads at the end of the frame.</summary>
@@ -115,8 +107,6 @@ namespace UnityEngine.SceneManagement
             EngineLoop.pendingAsync = new AsyncOperation { sceneName = sceneName };
             return EngineLoop.pendingAsync;
         }
-
-        public static Scene GetActiveScene() { return new Scene { name = EngineLoop.SceneName }; }
     }
 }
 

@@ -11,7 +11,6 @@ namespace UnityEngine
         /// <summary>Scaled by timeScale, which survives a scene load.</summary>
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float unscaledTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
     }

@@ -89,7 +89,6 @@ namespace UnityEngine
         public static void Frame(float dt = 0.02f)
         {
             frame++;
-            Time.unscaledDeltaTime = dt;
             Time.unscaledTime += dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;

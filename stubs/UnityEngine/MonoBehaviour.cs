@@ -106,8 +106,6 @@ namespace UnityEngine
 
         /// <summary>Calls the named method after delay seconds of scaled time.</summary>
         public void Invoke(string methodName, float time) { EngineLoop.invokes.Add(new EngineLoop.Invocation { owner = this, method = methodName, at = Time.time + time }); }
-        public void CancelInvoke() { EngineLoop.invokes.RemoveAll(i => i.owner == this); }
-        public bool IsInvoking(string methodName) { return EngineLoop.invokes.Exists(i => i.owner == this && i.method == methodName); }
     }
 
     public class YieldInstruction

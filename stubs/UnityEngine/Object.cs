@@ -98,8 +98,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() where T : class { return components.OfType<T>().FirstOrDefault(); }
-        public T[] GetComponents<T>() where T : class { return components.OfType<T>().ToArray(); }
-        public bool CompareTag(string t) { return tag == t; }
 
         /// <summary>Active objects only.</summary>
         public static GameObject Find(string name)
@@ -111,11 +109,6 @@ namespace UnityEngine
         {
             return EngineLoop.Objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
         }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return EngineLoop.Objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
-        }
     }
 
     public class Component : Object
@@ -126,8 +119,6 @@ namespace UnityEngine
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
-        public T[] GetComponents<T>() where T : class { return gameObject.GetComponents<T>(); }
-        public bool CompareTag(string t) { return gameObject.tag == t; }
 
         /// <summary>This object first, then its parents.</summary>
         public T GetComponentInParent<T>() where T : class
@@ -135,20 +126,6 @@ namespace UnityEngine
             for (Transform t = transform; t != null; t = t.parent)
             {
                 T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return null;
-        }
-
-        /// <summary>This object first, then its active children.</summary>
-        public T GetComponentInChildren<T>() where T : class
-        {
-            T c = GetComponent<T>();
-            if (c != null) return c;
-            foreach (Transform child in transform.children)
-            {
-                if (!child.gameObject.activeInHierarchy) continue;
-                c = child.GetComponentInChildren<T>();
                 if (c != null) return c;
             }
             return null;

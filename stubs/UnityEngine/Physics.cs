@@ -95,7 +95,7 @@ namespace UnityEngine
     {
         public static Camera main
         {
-            get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")); }
+            get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera"); }
         }
 
         public Ray ScreenPointToRay(Vector3 position)

@@ -191,7 +191,7 @@ public class UIScript : MonoBehaviour
         pausePanel.SetActive(flag);
     }
 
-    //Function to activate gameover panel firstly checks if ad is ready or not. Shows double coin button according to hostage killed or not
+    //Function to activate gameover panel firstly checks if ad is ready or not. Shows revive button according to hostage killed or not
     public void ActivateGameOverPanel(bool flag)
     {
         gameOverPanel.SetActive(flag);

@@ -104,13 +104,7 @@ static class Levels
         // Complete panel: child 0 holds 0 StarHolder, 1 BonusHolder, 2 TimeText, 3 DoubleCoinButton.
         Transform done = UI("GameCompletedPanel", canvas).transform;
         Transform doneBox = UI("CompleteHolder", done).transform;
-        Transform starHolder = UI("StarHolder", doneBox).transform;
-        for (int i = 1; i <= 3; i++)
-        {
-            Img(starHolder, "Star" + i);
-        }
-        Txt(UI("BonusHolder", doneBox).transform, "MoneyText");
-        Txt(doneBox, "TimeText");
+        CompleteParts(doneBox);
         Btn(doneBox, "DoubleCoinButton", () => ui.DoubleCoinPressed());
         Txt(done, "CompleteTitle", "Mission complete");
         Btn(done, "NextButton", gm.GameCompleteNextPressed);
@@ -253,13 +247,7 @@ static class Levels
         Btn(over, "MainMenuButton", tutorial.MainMenuPressed);
 
         Transform done = UI("GameCompletedPanel", canvas).transform;
-        Transform starHolder = UI("StarHolder", done).transform;
-        for (int i = 1; i <= 3; i++)
-        {
-            Img(starHolder, "Star" + i);
-        }
-        Txt(UI("BonusHolder", done).transform, "MoneyText");
-        Txt(done, "TimeText");
+        CompleteParts(done);
         Txt(done, "CompleteTitle", "Tutorial complete");
         Btn(done, "NextButton", tutorial.NextPressed);
         Btn(done, "RestartButton", tutorial.RestartPressed);

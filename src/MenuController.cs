@@ -20,6 +20,7 @@ public class MenuController : MonoBehaviour
     public Text GemMessage;
 
     int money;
+    int gemMessages;
     // Start is called before the first frame update
     void Start()
     {
@@ -175,10 +176,13 @@ public class MenuController : MonoBehaviour
 
     IEnumerator GemMessageShow(string message)
     {
+        // Only the newest message hides it, so each stays up its full two seconds.
+        int thisMessage = ++gemMessages;
         gemNot.gameObject.SetActive(true);
         gemNot.text = message;
         yield return new WaitForSeconds(2.0f);
-        gemNot.gameObject.SetActive(false);
+        if (thisMessage == gemMessages)
+            gemNot.gameObject.SetActive(false);
     }
 
 

@@ -118,7 +118,8 @@ public class TutorialScript : MonoBehaviour
             // Input and win/loss checks are skipped while the pointer is over UI and while paused
             // or finished (gameStarted false).
             if (!overUIElement && gameStarted) { HandleSelection(); CheckWin(); CheckGameOver(); }
-            bool UIpanel = selectedUnit ? true : false;
+            // Hidden while paused, as PausePressed leaves it.
+            bool UIpanel = selectedUnit && !pausePanel.activeSelf ? true : false;
             mainPanel.SetActive(UIpanel);
             // The HUD stars are looked up lazily: child 1 is the third star and child 0 is the
             // second.
@@ -489,7 +490,8 @@ public class TutorialScript : MonoBehaviour
         canMove = false;
         mainPanel.SetActive(true);
         pausePanel.SetActive(false);
-        gameStarted = true;
+        // A won or lost mission stays finished, so its checks do not run again.
+        gameStarted = !missionCompleted && !missionFailed;
         Time.timeScale = 1;
         StartCoroutine(WaitForNextInput());
     }

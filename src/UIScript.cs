@@ -197,7 +197,7 @@ public class UIScript : MonoBehaviour
         gameOverPanel.SetActive(flag);
         if (flag)
         {
-            if (AdManager_Admob.Instance.CheckRewardVideoReady())
+            if (AdManager_Admob.Instance && AdManager_Admob.Instance.CheckRewardVideoReady())
             {
 
                 if (GameManager.Instance.hostageKilled == 0)
@@ -536,7 +536,7 @@ public class UIScript : MonoBehaviour
     public void BuySpecialYes()
     {
         // If both flags are set, invisibility wins and only one gem is spent. Both branches
-        // restore timeScale 1 and gameStarted, resuming a paused game.
+        // restore timeScale 1 and gameStarted, resuming a paused game unless it is won or lost.
         if (WantInvisible)
         {
             Scores.Instance.settings.gem -= 1;
@@ -544,7 +544,7 @@ public class UIScript : MonoBehaviour
             Time.timeScale = 1;
             // Twenty seconds, matching the text offered in Invisible.
             GameManager.Instance.SetInvisible(20);
-            GameManager.Instance.gameStarted = true;
+            GameManager.Instance.gameStarted = !GameManager.Instance.missionCompleted && !GameManager.Instance.missionFailed;
             invisibleTimeText.gameObject.SetActive(true);
             Instance.ActivateInvisibleEffect(true);
             WantInvisible = false;
@@ -555,7 +555,7 @@ public class UIScript : MonoBehaviour
             Instance.ActivatePausePanel(false);
             Time.timeScale = 1;
             GameManager.Instance.SetSniper();
-            GameManager.Instance.gameStarted = true;
+            GameManager.Instance.gameStarted = !GameManager.Instance.missionCompleted && !GameManager.Instance.missionFailed;
             SniperImage.gameObject.SetActive(true);
             WantSniper = false;
         }
@@ -565,7 +565,7 @@ public class UIScript : MonoBehaviour
 
 
     /// <summary>
-    /// Declining also resumes play and clears both pending choices, so a later Yes cannot buy an
+    /// Declining also resumes play (unless the mission is won or lost) and clears both pending choices, so a later Yes cannot buy an
     /// old offer.
     /// </summary>
     public void BuySpecialNo()
@@ -573,7 +573,7 @@ public class UIScript : MonoBehaviour
         Instance.ActivatePausePanel(false);
         buySpecialPanel.SetActive(false);
         Time.timeScale = 1;
-        GameManager.Instance.gameStarted = true;
+        GameManager.Instance.gameStarted = !GameManager.Instance.missionCompleted && !GameManager.Instance.missionFailed;
         WantInvisible = false;
         WantSniper = false;
     }
@@ -590,6 +590,7 @@ public class UIScript : MonoBehaviour
         }
         else
         {
+            if (AdManager_Admob.Instance)
             AdManager_Admob.Instance.ShowRewardVideoForDoubleCoin();
             DeactivateDoubleCoinButton();
         }

@@ -159,15 +159,19 @@ public class LevelTests : HostTest
         Assert.Equal(line, TextOf("ObjectiveShowText"));
     }
 
-    [Fact]
-    public void G6_WinShowsCompletePanelAndKeepsStarsAndGold()
+    [Theory]
+    [InlineData("click ResumeButton")]
+    [InlineData("click InvisibleButton;click NoButton")]
+    public void G6_WinShowsCompletePanelAndKeepsStarsAndGold(string resume)
     {
         Saved.money = 500;
         Saved.totalStars = 4;
         PlayLevel(1);
         Play(KillEnemy1 + ";tap 12 0;click AttackButton");
         Until(() => Unit("Enemy2").dead);
-        Run("wait 3.4");
+        Run("wait 0.1");
+        string played = TextOf("PlayTimeText");
+        Play("click PauseButton;" + resume + ";wait 3.3");
         Assert.False(Shown("GameCompletedPanel"));
         Run("wait 0.2");
         Assert.True(Shown("GameCompletedPanel"));
@@ -175,7 +179,7 @@ public class LevelTests : HostTest
         Run("wait 1.5");
         Assert.True(Shown("Star3"));
         Assert.Equal("Gold : 6000", TextOf("MoneyText"));
-        Assert.Equal("Time : " + TextOf("PlayTimeText"), TextOf("TimeText"));
+        Assert.Equal("Time : " + played, TextOf("TimeText"));
         Settings kept = Reloaded();
         Assert.Equal(6500, kept.money);
         Assert.Equal(3, kept.Stars[1]);
@@ -217,18 +221,23 @@ public class LevelTests : HostTest
     }
 
     [Theory]
-    [InlineData(5, "tap 0 14;click AttackButton", "You must not kill any enemy", true, true)]
-    [InlineData(6, "wait 85", "Times up", true, true)]
-    [InlineData(3, BuySniper + ";click CameraButton;tap 0 -8;click AttackButton", "Hostage killed", true, false)]
-    [InlineData(1, RunIntoEnemy2, "", true, true)]
-    [InlineData(1, RunIntoEnemy2, "", false, false)]
-    public void G7_EachLossShowsGameOver(int level, string play, string notice, bool videoReady, bool revive)
+    [InlineData(5, "tap 0 14;click AttackButton", "You must not kill any enemy", "ready", true)]
+    [InlineData(6, "wait 85", "Times up", "ready", true)]
+    [InlineData(3, BuySniper + ";click CameraButton;tap 0 -8;click AttackButton", "Hostage killed", "ready", false)]
+    [InlineData(1, RunIntoEnemy2, "", "ready", true)]
+    [InlineData(1, RunIntoEnemy2, "", "not ready", false)]
+    [InlineData(1, RunIntoEnemy2, "", "none", false)]
+    public void G7_EachLossShowsGameOver(int level, string play, string notice, string video, bool revive)
     {
         Saved.gem = 1;
         PlayLevel(level);
-        if (!videoReady)
+        if (video == "not ready")
         {
             typeof(AdManager_Admob).GetField("rewardVideoReady", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(AdManager_Admob.Instance, false);
+        }
+        if (video == "none")
+        {
+            UnityEngine.Object.Destroy(AdManager_Admob.Instance.gameObject);
         }
         Play(play);
         Until(() => Game.missionFailed);
@@ -388,14 +397,20 @@ public class LevelTests : HostTest
         Assert.False(Shown("RewardVideoFailedPanel"));
     }
 
-    [Fact]
-    public void G13_DoubleCoinAddsTheWinsGoldAgain()
+    [Theory]
+    [InlineData(true, 12000)]
+    [InlineData(false, 6000)]
+    public void G13_DoubleCoinAddsTheWinsGoldAgain(bool adManager, int money)
     {
         PlayLevel(2);
         Play(Checkpoints + ";wait 5.5");
         Assert.Equal(6000, Saved.money);
-        Run("click DoubleCoinButton");
-        Assert.Equal(12000, Saved.money);
+        if (!adManager)
+        {
+            UnityEngine.Object.Destroy(AdManager_Admob.Instance.gameObject);
+        }
+        Run("wait 0.02", "click DoubleCoinButton");
+        Assert.Equal(money, Saved.money);
         Assert.False(Shown("DoubleCoinButton"));
     }
 

@@ -34,7 +34,7 @@ public class TutorialTests : HostTest
         Assert.True(GameObject.Find("AttackButton").GetComponent<Animator>().GetBool("Highlight"));
         Run(ToLastKill.Skip(2).ToArray());
         Assert.True(Unit("Enemy9").dead && !Shown("GameCompletedPanel"));
-        Run("wait 4", "wait 1.5");
+        Run("click PauseButton", "click ResumeButton", "wait 4", "wait 1.5");
         Assert.True(Shown("GameCompletedPanel") && Shown("Star3"));
         Assert.Equal("Gold : 3000", TextOf("MoneyText"));
         Run("click NextButton");

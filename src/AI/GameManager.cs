@@ -470,7 +470,7 @@ namespace AI
                         {
                             AudioManager.instance.Play(voices[adjustement]);
                             StartCoroutine(WaitforEndVoice());
-                            canTalk = true;
+                            canTalk = false;
                         }
                         selectedUnit.attack = true;
                     }
@@ -632,7 +632,7 @@ namespace AI
             // with timeScale.
             gameStarted = false;
 
-            UIScript.Instance.PauseGame(": " + Scores.Instance.settings.money, ": " + Scores.Instance.settings.gem, objective.pauseMessage);
+            UIScript.Instance.PauseGame(": " + (Scores.Instance ? Scores.Instance.settings.money : money), ": " + (Scores.Instance ? Scores.Instance.settings.gem : gem), objective.pauseMessage);
             Time.timeScale = 0;
         }
 
@@ -641,7 +641,8 @@ namespace AI
             // Tap moves stay blocked for half a second after resuming.
             canMove = false;
             UIScript.Instance.DeactivatePause();
-            gameStarted = true;
+            // A won or lost mission stays finished, so its checks do not run again.
+            gameStarted = !missionCompleted && !missionFailed;
             Time.timeScale = 1;
             ShowVideoAd();
             StartCoroutine(WaitForNextInput());

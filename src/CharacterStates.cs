@@ -181,7 +181,7 @@ public class CharacterStates : MonoBehaviour
                 AI.GameManager.Instance.enemySelected = false;
                 // A general enemy counts as a kill. The target flag is only checked for units that
                 // are not general enemies.
-                if (AI.GameManager.Instance && isGeneralEnemy)
+                if (isGeneralEnemy)
                 {
                     AI.GameManager.Instance.KilledEnemies++;
                     // Kill notices are suppressed on missions flagged not to kill.

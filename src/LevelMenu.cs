@@ -141,7 +141,6 @@ public class LevelMenu : MonoBehaviour
         speedUpButton = GameObject.Find("SpeedUpgradeButton").GetComponent<Button>();
         attackUpButton = GameObject.Find("AttackUpgradeButton").GetComponent<Button>();
         shootRangeUpButton = GameObject.Find("ShootUpgradeButton").GetComponent<Button>();
-        int levelSetCount = levelSets.Length;
         int currentLevel = 0;
         // Unlock levels 
         Scores.Instance.settings.IsLevelUnlocked[0] = true;
@@ -196,7 +195,7 @@ public class LevelMenu : MonoBehaviour
                     // Enable the required starsText
                     LevelButtonHolder.transform.GetChild(levelSet).GetChild(levelInSet).GetChild(2).gameObject.SetActive(true);
                     // Set the value of the required stars
-                    LevelButtonHolder.transform.GetChild(levelSet).GetChild(levelInSet).GetChild(2).gameObject.GetComponent<Text>().text = playerInfo.levels[currentLevel].starsNeesdedToUnlock.ToString() + " stars\nneeded";
+                    LevelButtonHolder.transform.GetChild(levelSet).GetChild(levelInSet).GetChild(2).GetComponent<Text>().text = playerInfo.levels[currentLevel].starsNeesdedToUnlock.ToString() + " stars\nneeded";
                 }
                 currentLevel++;
             }

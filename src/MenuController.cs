@@ -161,7 +161,7 @@ public class MenuController : MonoBehaviour
             if (Scores.Instance.settings.money >= 50000)
             {
                 //if player has 50000 coins
-                Scores.Instance.settings.money = (Scores.Instance.settings.money - 50000);
+                Scores.Instance.settings.money -= 50000;
                 Scores.Instance.settings.gem += 10;
                 StartCoroutine(GemMessageShow("Gem Bought"));
                 Scores.Instance.Save();

@@ -70,7 +70,7 @@ public class TutorialScript : MonoBehaviour
         QualitySettings.vSyncCount = 0;
         Application.targetFrameRate = frameRate;
         checkPointReachEffect = GameObject.Find("Checkpoint_reach_effect");
-        checkPointReachEffect.gameObject.SetActive(false);
+        checkPointReachEffect.SetActive(false);
 
         voices = new string[9];
         voices[0] = "player1";
@@ -119,8 +119,7 @@ public class TutorialScript : MonoBehaviour
             // or finished (gameStarted false).
             if (!overUIElement && gameStarted) { HandleSelection(); CheckWin(); CheckGameOver(); }
             // Hidden while paused, as PausePressed leaves it.
-            bool UIpanel = selectedUnit && !pausePanel.activeSelf ? true : false;
-            mainPanel.SetActive(UIpanel);
+            mainPanel.SetActive(selectedUnit && !pausePanel.activeSelf);
             // The HUD stars are looked up lazily: child 1 is the third star and child 0 is the
             // second.
             if (thirdStar == null)
@@ -194,7 +193,6 @@ public class TutorialScript : MonoBehaviour
                     // enemy has thisEnemySelected.
                     if (selectedUnit.GetComponent<PlayerControl>().enemy) { selectedUnit.GetComponent<PlayerControl>().enemy.thisEnemySelected = false; }
                     else if (currentEnemy) { currentEnemy.thisEnemySelected = false; }
-                    selectedUnit.GetComponent<PlayerControl>().enemy = null;
                     selectedUnit.GetComponent<PlayerControl>().enemy = hit.transform.GetComponent<CharacterStates>();
                     selectedUnit.GetComponent<PlayerControl>().enemy.thisEnemySelected = true;
                     currentEnemy = selectedUnit.GetComponent<PlayerControl>().enemy;
@@ -219,7 +217,7 @@ public class TutorialScript : MonoBehaviour
                 int randomNumber = Random.Range(0,3);
                 if(canTalk)
                 PlaySound(voices[randomNumber]);
-                selectedUnit.GetComponent<CharacterStates>().attack = false;
+                selectedUnit.attack = false;
                 touchIndicator.transform.position = hit.point;
                 touchIndicator.SetActive(true);
                 selectedUnit.MoveToPosition(hit.point);
@@ -263,15 +261,12 @@ public class TutorialScript : MonoBehaviour
             // The current run order is dropped and further taps are blocked until WaitForNextInput
             // clears canMove.
             canMove = false;
-            if (selectedUnit)
-            {
-                selectedUnit.plControl.moveToPosition = false;
-                selectedUnit.plControl.run = false;
-                selectedUnit.run = false;
-                StanceVoice();
+            selectedUnit.plControl.moveToPosition = false;
+            selectedUnit.plControl.run = false;
+            selectedUnit.run = false;
+            StanceVoice();
 
-                selectedUnit.ChangeStance();
-            }
+            selectedUnit.ChangeStance();
             StartCoroutine(WaitForNextInput());
 
         }

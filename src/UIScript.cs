@@ -287,7 +287,7 @@ public class UIScript : MonoBehaviour
         // The effect is moved under the selected unit at zero local offset so it follows whichever
         // unit is selected when paused.
         invisibleEffect.transform.SetParent(GameManager.Instance.selectedUnit.transform);
-        invisibleEffect.gameObject.transform.localPosition = new Vector3(0, 0, 0);
+        invisibleEffect.transform.localPosition = new Vector3(0, 0, 0);
         PauseMoney.text = playerGold;
         PauseGem.text = playerGem;
         PauseMessage.text = message;
@@ -307,7 +307,7 @@ public class UIScript : MonoBehaviour
     {
         // Everything is switched on so that later GameObject.Find calls can see these objects.
         // Start hides them again through DeactivatePanels.
-        SniperImage.gameObject.SetActive(true);
+        SniperImage.SetActive(true);
         for(int i = 0; i < 3; i++)
         {
             Stars[i].SetActive(true);
@@ -329,7 +329,7 @@ public class UIScript : MonoBehaviour
     //To deactivate each panel as desired
     private void DeactivatePanels()
     {
-        SniperImage.gameObject.SetActive(false);
+        SniperImage.SetActive(false);
         for(int i = 0; i < 3; i++)
         {
             Stars[i].SetActive(false);
@@ -480,7 +480,7 @@ public class UIScript : MonoBehaviour
     {
         // activeInHierarchy is false when any parent is inactive, even if the text object itself
         // is on.
-        return invisibleTimeText.gameObject.activeInHierarchy ? true : false;
+        return invisibleTimeText.gameObject.activeInHierarchy;
     }
     public void SetInvisibleTimeText(string time)
     {
@@ -496,7 +496,7 @@ public class UIScript : MonoBehaviour
         if (Scores.Instance.settings.gem > 0)
         {
             buySpecialPanel.transform.GetChild(0).GetComponent<Text>().text = "Do you want to be invisible for twenty seconds for one gem";
-            buySpecialPanel.transform.GetChild(1).gameObject.GetComponent<Button>().interactable = true;
+            buySpecialPanel.transform.GetChild(1).GetComponent<Button>().interactable = true;
             // Keeps the image's RGB and only changes alpha.
             buySpecialPanel.transform.GetChild(1).GetChild(0).GetComponent<Image>().color = new Vector4(buySpecialPanel.transform.GetChild(1).GetChild(0).GetComponent<Image>().color.r, buySpecialPanel.transform.GetChild(1).GetChild(0).GetComponent<Image>().color.g, buySpecialPanel.transform.GetChild(1).GetChild(0).GetComponent<Image>().color.b, 1);
             WantInvisible = true;
@@ -504,7 +504,7 @@ public class UIScript : MonoBehaviour
         else
         {
             buySpecialPanel.transform.GetChild(0).GetComponent<Text>().text = "Not enough gem to be invisible";
-            buySpecialPanel.transform.GetChild(1).gameObject.GetComponent<Button>().interactable = false;
+            buySpecialPanel.transform.GetChild(1).GetComponent<Button>().interactable = false;
             buySpecialPanel.transform.GetChild(1).GetChild(0).GetComponent<Image>().color = new Vector4(buySpecialPanel.transform.GetChild(1).GetChild(0).GetComponent<Image>().color.r, buySpecialPanel.transform.GetChild(1).GetChild(0).GetComponent<Image>().color.g, buySpecialPanel.transform.GetChild(1).GetChild(0).GetComponent<Image>().color.b, 0.5f);
             Debug.Log("Dont have enough gem");
         }
@@ -519,14 +519,14 @@ public class UIScript : MonoBehaviour
         if (Scores.Instance.settings.gem > 0)
         {
             buySpecialPanel.transform.GetChild(0).GetComponent<Text>().text = "Do you want to activate sniper for one gem";
-            buySpecialPanel.transform.GetChild(1).gameObject.GetComponent<Button>().interactable = true;
+            buySpecialPanel.transform.GetChild(1).GetComponent<Button>().interactable = true;
             buySpecialPanel.transform.GetChild(1).GetChild(0).GetComponent<Image>().color = new Vector4(buySpecialPanel.transform.GetChild(1).GetChild(0).GetComponent<Image>().color.r, buySpecialPanel.transform.GetChild(1).GetChild(0).GetComponent<Image>().color.g, buySpecialPanel.transform.GetChild(1).GetChild(0).GetComponent<Image>().color.b, 1);
             WantSniper = true;
         }
         else
         {
             buySpecialPanel.transform.GetChild(0).GetComponent<Text>().text = "Not enough gem to activate sniper";
-            buySpecialPanel.transform.GetChild(1).gameObject.GetComponent<Button>().interactable = false;
+            buySpecialPanel.transform.GetChild(1).GetComponent<Button>().interactable = false;
             buySpecialPanel.transform.GetChild(1).GetChild(0).GetComponent<Image>().color = new Vector4(buySpecialPanel.transform.GetChild(1).GetChild(0).GetComponent<Image>().color.r, buySpecialPanel.transform.GetChild(1).GetChild(0).GetComponent<Image>().color.g, buySpecialPanel.transform.GetChild(1).GetChild(0).GetComponent<Image>().color.b, 0.5f);
         }
 
@@ -556,7 +556,7 @@ public class UIScript : MonoBehaviour
             Time.timeScale = 1;
             GameManager.Instance.SetSniper();
             GameManager.Instance.gameStarted = !GameManager.Instance.missionCompleted && !GameManager.Instance.missionFailed;
-            SniperImage.gameObject.SetActive(true);
+            SniperImage.SetActive(true);
             WantSniper = false;
         }
         // The panel closes even when neither flag is set.
@@ -640,7 +640,7 @@ public class UIScript : MonoBehaviour
     {
         // The revive reuses the invisibility effect and timer text, attached to the selected unit.
         invisibleEffect.transform.SetParent(GameManager.Instance.selectedUnit.transform);
-        invisibleEffect.gameObject.transform.localPosition = new Vector3(0, 0, 0);
+        invisibleEffect.transform.localPosition = new Vector3(0, 0, 0);
         invisibleTimeText.gameObject.SetActive(true);
         ActivateInvisibleEffect(true);
         ActivateGameOverPanel(false);

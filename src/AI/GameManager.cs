@@ -126,7 +126,7 @@ namespace AI
             checkPointReachEffect = GameObject.Find("Checkpoint_reach_effect");
             if(checkPointReachEffect)
             {
-                checkPointReachEffect.gameObject.SetActive(false);
+                checkPointReachEffect.SetActive(false);
             }
             if(AdManager_Admob.Instance)
             {
@@ -160,8 +160,7 @@ namespace AI
                         HandleSelection();
                     }
                     // The main panel is shown only while a player unit is selected.
-                    bool mainPanelActive = selectedUnit ? true : false;
-                    UIScript.Instance.ActivateMainPanel(mainPanelActive);
+                    UIScript.Instance.ActivateMainPanel(selectedUnit);
                 }
                 if (!AudioManager.instance.CheckPlay("Theme"))
                 {
@@ -351,7 +350,6 @@ namespace AI
                     {
                         currentEnemy.thisEnemySelected = false;
                     }
-                    selectedUnit.GetComponent<PlayerControl>().enemy = null;
                     selectedUnit.GetComponent<PlayerControl>().enemy = hit.transform.GetComponentInParent<CharacterStates>();
                     selectedUnit.GetComponent<PlayerControl>().enemy.thisEnemySelected = true;
                     currentEnemy = selectedUnit.GetComponent<PlayerControl>().enemy;
@@ -376,7 +374,7 @@ namespace AI
                         AudioManager.instance.Play(voices[sound]);
                         StartCoroutine(WaitforEndVoice());
                     }
-                    selectedUnit.GetComponent<CharacterStates>().attack = false;
+                    selectedUnit.attack = false;
                     touchIndicator.transform.position = hit.point;
                     touchIndicator.SetActive(true);
                     selectedUnit.MoveToPosition(hit.point);
@@ -384,9 +382,6 @@ namespace AI
                 else
                 {
                     doubleClick = true;
-                    if (!selectedUnit.crouch)
-                    {
-                    }
                     // Started by name. StopAllCoroutines in SkipPressed also stops it, which
                     // leaves doubleClick set.
                     StartCoroutine("closeDoubleClick");
@@ -409,14 +404,11 @@ namespace AI
             if (selectedUnit)
             {
                 canMove = false;
-                if (selectedUnit)
-                {
-                    selectedUnit.plControl.moveToPosition = false;
-                    selectedUnit.plControl.run = false;
-                    selectedUnit.run = false;
-                    StanceVoice();
-                    selectedUnit.ChangeStance();
-                }
+                selectedUnit.plControl.moveToPosition = false;
+                selectedUnit.plControl.run = false;
+                selectedUnit.run = false;
+                StanceVoice();
+                selectedUnit.ChangeStance();
                 StartCoroutine(WaitForNextInput());
             }
         }
@@ -510,7 +502,7 @@ namespace AI
             AudioManager.instance.Play("Sniper");
             sniper = false;
             RaycastHit hit;
-            if (Physics.Raycast(cameraMover.transform.GetChild(0).transform.position, cameraMover.transform.GetChild(0).transform.forward, out hit, range))
+            if (Physics.Raycast(cameraMover.transform.GetChild(0).position, cameraMover.transform.GetChild(0).forward, out hit, range))
             {
                 // Only a CharacterStates on the hit transform itself is found, not one on a
                 // parent. Setting health to 0 leaves the kill to that component.

@@ -174,9 +174,9 @@ public class TutorialScript : MonoBehaviour
     {
         if (hit.transform.GetComponent<CharacterStates>())
         {
-            CharacterStates temp = hit.transform.GetComponent<CharacterStates>();
+            CharacterStates tappedUnit = hit.transform.GetComponent<CharacterStates>();
             // Tapping a unit of the player's own team does nothing.
-            if (temp.team == playerTeam)
+            if (tappedUnit.team == playerTeam)
             {
                 return;
             }

@@ -253,9 +253,9 @@ public class UIScript : MonoBehaviour
     }
 
 
-    public void StanceHandler(bool is_Crouching)
+    public void StanceHandler(bool isCrouching)
     {
-        if (is_Crouching)
+        if (isCrouching)
         {
             StanceButtonImage.sprite = StanceButtonSprite[1];
         }
@@ -392,7 +392,7 @@ public class UIScript : MonoBehaviour
         }
         else if (GameManager.Instance.GetLevelInfo().assassinationMission)
         {
-            if (!GameManager.Instance.Is_TargetKilled())
+            if (!GameManager.Instance.IsTargetKilled())
             {
                 ObjectiveShowText.text = "Target not killed";
             }
@@ -419,9 +419,9 @@ public class UIScript : MonoBehaviour
     /// <summary>
     /// Expects 1 to 3; 0 or more than 3 indexes outside Stars.
     /// </summary>
-    public void ShowStar(int numberofstars)
+    public void ShowStar(int numberOfStars)
     {
-        Stars[numberofstars - 1].SetActive(true);
+        Stars[numberOfStars - 1].SetActive(true);
     }
 
     public void ShowGamePlayTime(string gameplayTime)
@@ -463,9 +463,9 @@ public class UIScript : MonoBehaviour
             StanceButtonImage.sprite = StanceButtonSprite[0];
         }
 
-        var findCameraLook = GameManager.Instance.cameraMover.GetComponent<CameraFollow>();
+        var cameraFollow = GameManager.Instance.cameraMover.GetComponent<CameraFollow>();
 
-        if (findCameraLook.dragCamera)
+        if (cameraFollow.dragCamera)
         {
             cameraButtonImage.sprite = CameraButtonSprite[1];
         }

@@ -457,10 +457,10 @@ namespace AI
                     {
                         canMove = false;
                         attacking = true;
-                        int adjustement = Random.Range(7, 9);
+                        int attackVoice = Random.Range(7, 9);
                         if (canTalk)
                         {
-                            AudioManager.instance.Play(voices[adjustement]);
+                            AudioManager.instance.Play(voices[attackVoice]);
                             StartCoroutine(WaitforEndVoice());
                             canTalk = false;
                         }
@@ -939,7 +939,7 @@ namespace AI
             return savedHostage;
         }
 
-        public bool Is_TargetKilled()
+        public bool IsTargetKilled()
         {
             return targetKilled;
         }

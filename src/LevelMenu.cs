@@ -70,7 +70,7 @@ public class LevelMenu : MonoBehaviour
     [SerializeField]
     private Button levelNextButton; // the button that takes from one level set to another !
     [SerializeField]
-    private Button levelPrevButton; // same thing butthis ine is for the other way around
+    private Button levelPrevButton; // same thing but this one is for the other way around
     [SerializeField]
     private Button healthUpButton;
     [SerializeField]
@@ -158,7 +158,7 @@ public class LevelMenu : MonoBehaviour
         }
         // save just in case !
         Scores.Instance.Save();
-        // Asign each button in the game 
+        // Assign each button in the game 
         for (int levelSet=0;levelSet< levelSets.Length;levelSet++)
         {
             // Each set holds exactly 6 buttons, and currentLevel runs across sets, so set 1 slot 0
@@ -208,7 +208,7 @@ public class LevelMenu : MonoBehaviour
             levelSets[i].SetActive(false);
         }
         levelSets[levelSetIndex].SetActive(true);
-        // Show corresponing panel to first show level selection disable other panls;
+        // Show corresponding panel to first show level selection disable other panels;
         levelSelectionPanel.SetActive(true);
         playerSelectionPanel.SetActive(false);
         loadingPanel.SetActive(false);
@@ -454,7 +454,7 @@ public class LevelMenu : MonoBehaviour
             attackScale += Time.deltaTime * 0.5f;
         }
         // Handle speed UI
-        if (Scores.Instance.settings.speedUpgrade < 5) // if speed is not maxxed
+        if (Scores.Instance.settings.speedUpgrade < 5) // if speed is not maxed
         {
             // if enough money for upgrade for speed or not
             speedMoneyText.text = Scores.Instance.settings.money + " / " + speedUpgrade.requiredMoney[Scores.Instance.settings.speedUpgrade].ToString();
@@ -482,7 +482,7 @@ public class LevelMenu : MonoBehaviour
         }
 
         // Handle health UI
-        if (Scores.Instance.settings.healthUpgrade < 5) // if health is not maxxed
+        if (Scores.Instance.settings.healthUpgrade < 5) // if health is not maxed
         {
             // if enough money for upgrade for health or not
             healthMoneyText.text = Scores.Instance.settings.money + " / " + healthUpgrade.requiredMoney[Scores.Instance.settings.healthUpgrade].ToString();
@@ -509,7 +509,7 @@ public class LevelMenu : MonoBehaviour
         }
 
         // Handle attack UI
-        if (Scores.Instance.settings.attackUpgrade < 5) // if attack is not maxxed
+        if (Scores.Instance.settings.attackUpgrade < 5) // if attack is not maxed
         {
             // if enough money for upgrade for attack or not
             attackMoneyText.text = Scores.Instance.settings.money + " / " + attackUpgrade.requiredMoney[Scores.Instance.settings.attackUpgrade].ToString();
@@ -537,7 +537,7 @@ public class LevelMenu : MonoBehaviour
             attackUpButton.GetComponent<Animator>().SetBool("ready", false);
         }
 
-        if (Scores.Instance.settings.shootrangeUpgrade < 5) // if shootRange is not maxxed 
+        if (Scores.Instance.settings.shootrangeUpgrade < 5) // if shootRange is not maxed 
         {
             // if enough money for upgrade for Shoot range or not
             shootRangeText.text = Scores.Instance.settings.money + " / " + shootRangeUpgrade.requiredMoney[Scores.Instance.settings.shootrangeUpgrade].ToString();
@@ -557,7 +557,7 @@ public class LevelMenu : MonoBehaviour
             }
             shootRangeUpButton.interactable = true;
         }
-        else // diasble the button and just show that it is full
+        else // disable the button and just show that it is full
         {
             shootRangeText.text = "Full";
             shootRangeUpButton.interactable = false;

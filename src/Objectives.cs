@@ -7,7 +7,7 @@ using UnityEngine;
 [System.Serializable]
 public class Objectives
 {
-    #region Differnet Objectives
+    #region Different Objectives
     [Header ("Highlight object pass if it's dead")] 
     public GameObject HighlightedObject;
     [Header ("Pass if player dies when passing script checkpoint")] 

@@ -265,7 +265,7 @@ public class UIScript : MonoBehaviour
         }
     }
 
-    //Eg :Sprties for Camera Drag
+    //Eg :Sprites for Camera Drag
     public void CameraButtonImageHandler(bool drag)
     {
         if (drag)
@@ -440,7 +440,7 @@ public class UIScript : MonoBehaviour
     }
 
 
-    //To show different notification for loosing star ,show no notification when enemy is killed in awake mission. show notification when some notification are passed
+    //To show different notification for losing star ,show no notification when enemy is killed in awake mission. show notification when some notification are passed
     public IEnumerator ShowNotification(string message,float time)
     {
         NotificationText.gameObject.SetActive(true); 
@@ -603,7 +603,7 @@ public class UIScript : MonoBehaviour
     }
 
 
-    //Shows rewawrd video for revive
+    //Shows reward video for revive
     public void ShowVideoForRevive()
     {
         if (Application.internetReachability == NetworkReachability.NotReachable)

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The levels (scenes "Level1"…"Level22"): jobs G1–G19 and the rules they rest on.</summary>
+/// <summary>The levels (scenes "Level1"…"Level22"): their jobs and the rules they rest on.</summary>
 public class LevelTests : HostTest
 {
     const string KillEnemy1 = "tap 0 12;click AttackButton;wait 6";
@@ -39,7 +39,7 @@ public class LevelTests : HostTest
     [Theory]
     [InlineData("click SkipButton", "Two enemy soldiers guard this yard.")]
     [InlineData("wait 3.5", "Kill both of them unseen.")]
-    public void G1_BriefingThenPlayWithUpgrades(string end, string lastLine)
+    public void BriefingThenPlayWithUpgrades(string end, string lastLine)
     {
         Saved.IsLevelUnlocked[1] = true;
         Saved.speedUpgrade = 1;
@@ -63,7 +63,7 @@ public class LevelTests : HostTest
     }
 
     [Fact]
-    public void G2_TapSelectsEnemyAndDoubleTapMoves()
+    public void TapSelectsEnemyAndDoubleTapMoves()
     {
         PlayLevel(1);
         Run("tap 0 12", "wait 0.1");
@@ -93,7 +93,7 @@ public class LevelTests : HostTest
     }
 
     [Fact]
-    public void G3_StanceCrouchesAndStands()
+    public void StanceCrouchesAndStands()
     {
         PlayLevel(1);
         Run("tap 0 -9", "tap 0 -9", "wait 1", "click StanceButton");
@@ -113,7 +113,7 @@ public class LevelTests : HostTest
     }
 
     [Fact]
-    public void G4_AttackKillsTheSelectedEnemy()
+    public void AttackKillsTheSelectedEnemy()
     {
         PlayLevel(1);
         Run("wait 4.2", "click AttackButton", "wait 0.5");
@@ -131,7 +131,7 @@ public class LevelTests : HostTest
     }
 
     [Fact]
-    public void G5_HudShowsTimesLostStarAndHealth()
+    public void HudShowsTimesLostStarAndHealth()
     {
         PlayLevel(6);
         Run("wait 61.5");
@@ -162,7 +162,7 @@ public class LevelTests : HostTest
     [Theory]
     [InlineData("click ResumeButton")]
     [InlineData("click InvisibleButton;click NoButton")]
-    public void G6_WinShowsCompletePanelAndKeepsStarsAndGold(string resume)
+    public void WinShowsCompletePanelAndKeepsStarsAndGold(string resume)
     {
         Saved.money = 500;
         Saved.totalStars = 4;
@@ -227,7 +227,7 @@ public class LevelTests : HostTest
     [InlineData(1, RunIntoEnemy2, "", "ready", true)]
     [InlineData(1, RunIntoEnemy2, "", "not ready", false)]
     [InlineData(1, RunIntoEnemy2, "", "none", false)]
-    public void G7_EachLossShowsGameOver(int level, string play, string notice, string video, bool revive)
+    public void EachLossShowsGameOver(int level, string play, string notice, string video, bool revive)
     {
         Saved.gem = 1;
         PlayLevel(level);
@@ -251,7 +251,7 @@ public class LevelTests : HostTest
     }
 
     [Fact]
-    public void G8_PauseStopsTimeAndResumeGoesOn()
+    public void PauseStopsTimeAndResumeGoesOn()
     {
         Saved.money = 1234;
         Saved.gem = 5;
@@ -272,7 +272,7 @@ public class LevelTests : HostTest
     }
 
     [Fact]
-    public void G9_InvisibleForAGem()
+    public void InvisibleForAGem()
     {
         Saved.gem = 1;
         PlayLevel(1);
@@ -317,7 +317,7 @@ public class LevelTests : HostTest
     }
 
     [Fact]
-    public void G10_SniperShotKillsTheAimedUnit()
+    public void SniperShotKillsTheAimedUnit()
     {
         Saved.gem = 1;
         PlayLevel(1);
@@ -339,7 +339,7 @@ public class LevelTests : HostTest
     }
 
     [Fact]
-    public void G11_EyeShowsFieldsOfViewFor12Seconds()
+    public void EyeShowsFieldsOfViewFor12Seconds()
     {
         PlayLevel(1);
         Run("click EyeButton", "wait 11.8", "tap 0 12");
@@ -350,7 +350,7 @@ public class LevelTests : HostTest
     }
 
     [Fact]
-    public void G12_ReviveAfterDeath()
+    public void ReviveAfterDeath()
     {
         PlayLevel(1);
         Play(RunIntoEnemy2);
@@ -400,7 +400,7 @@ public class LevelTests : HostTest
     [Theory]
     [InlineData(true, 12000)]
     [InlineData(false, 6000)]
-    public void G13_DoubleCoinAddsTheWinsGoldAgain(bool adManager, int money)
+    public void DoubleCoinAddsTheWinsGoldAgain(bool adManager, int money)
     {
         PlayLevel(2);
         Play(Checkpoints + ";wait 5.5");
@@ -419,7 +419,7 @@ public class LevelTests : HostTest
     [InlineData(1, "click PauseButton", "MainMenuButton", "Menu")]
     [InlineData(2, Checkpoints + ";wait 4", "NextButton", "LevelMenu")]
     [InlineData(2, Checkpoints + ";wait 4", "RestartButton", "Level2")]
-    public void G14_PanelButtonsLoadTheirScene(int level, string play, string button, string scene)
+    public void PanelButtonsLoadTheirScene(int level, string play, string button, string scene)
     {
         PlayLevel(level);
         Play(play);
@@ -429,7 +429,7 @@ public class LevelTests : HostTest
     }
 
     [Fact]
-    public void G15_NotificationPopupHoldsNoticesFor4Seconds()
+    public void NotificationPopupHoldsNoticesFor4Seconds()
     {
         PlayLevel(1);
         Run("wait 3.5", "click AttackButton", "wait 0.3");
@@ -442,7 +442,7 @@ public class LevelTests : HostTest
     }
 
     [Fact]
-    public void G16_EnemiesAlertSpotAndShoot()
+    public void EnemiesAlertSpotAndShoot()
     {
         PlayLevel(1);
         CharacterStates enemy = Unit("Enemy1");
@@ -465,7 +465,7 @@ public class LevelTests : HostTest
     }
 
     [Fact]
-    public void G17_HostageFollowsToTheSafePoint()
+    public void HostageFollowsToTheSafePoint()
     {
         PlayLevel(3);
         Run("tap 0 -6", "tap 0 -6", "wait 2.5", "tap 6 0", "tap 6 0", "wait 4");
@@ -480,7 +480,7 @@ public class LevelTests : HostTest
     }
 
     [Fact]
-    public void G18_CheckpointCountsOnceWithItsEffect()
+    public void CheckpointCountsOnceWithItsEffect()
     {
         PlayLevel(2);
         Run("tap 0 5", "tap 0 5", "wait 3");
@@ -492,7 +492,7 @@ public class LevelTests : HostTest
     }
 
     [Fact]
-    public void G19_CoverBackSpotsFlagged()
+    public void CoverBackSpotsFlagged()
     {
         PlayLevel(1);
         CoverPosition cover = GameObject.Find("Cover").GetComponent<CoverPosition>();

@@ -462,7 +462,6 @@ namespace AI
                         {
                             AudioManager.instance.Play(voices[attackVoice]);
                             StartCoroutine(WaitforEndVoice());
-                            canTalk = false;
                         }
                         selectedUnit.attack = true;
                     }
